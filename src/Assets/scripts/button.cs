@@ -42,7 +42,8 @@ public class button : MonoBehaviour {
 	}
 	
 	public void Click() {
-
+		action_wait = 0;
+		transform.renderer.material.color = new Color(0.5f,0.5f,0.5f);
 	}
 	
 }
