@@ -32,7 +32,7 @@ namespace UnityEngine {
       Application.loadedLevelName = null;
     }
 
-    // One frame of Time.deltaTime: Awake, Start, FixedUpdate, the physics step, Update, OnGUI; then what was destroyed is gone.
+    // One frame of Time.deltaTime: Awake, Start, FixedUpdate, the physics step, Update, animations, OnGUI; then what was destroyed is gone.
     public static void Step() {
       WakeAll();
       for (List<MonoBehaviour> fresh; (fresh = Scripts().Where(m => !m.started).ToList()).Count > 0; ) {
@@ -41,6 +41,9 @@ namespace UnityEngine {
       foreach (MonoBehaviour m in Scripts()) Send(m, "FixedUpdate");
       Physics2D.Step();
       foreach (MonoBehaviour m in Scripts()) Send(m, "Update");
+      foreach (Animation a in objects.Where(o => !o.dying).SelectMany(o => o.components.OfType<Animation>()).ToList()) {
+        if (a.time < a.length && (a.time += Time.deltaTime) >= a.length) SendAll(a.gameObject, a.functionName, null);
+      }
       GUI.labels.Clear();
       foreach (MonoBehaviour m in Scripts()) Send(m, "OnGUI");
       Input.down = Input.up = false;

@@ -18,6 +18,13 @@ namespace UnityEngine {
     public Material(Material source) { color = source.color; }
   }
 
+  // A sprite animation played once: at its end, the clip's event calls functionName on the object's scripts.
+  public class Animation : Component {
+    public float length;
+    public string functionName;
+    internal float time;
+  }
+
   public class Sprite : Object { }
   public class AudioClip : Object { }
 
