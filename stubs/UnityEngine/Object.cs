@@ -64,10 +64,9 @@ namespace UnityEngine {
       if (c is MonoBehaviour m) Host.to_wake.Add(m);
     }
 
-    static IEnumerable<GameObject> Live() { return Host.objects.Where(o => !o.destroyed); }
-    public static GameObject Find(string name) { return Live().FirstOrDefault(o => o.name == name); }
-    public static GameObject[] FindGameObjectsWithTag(string tag) { return Live().Where(o => o.tag == tag).ToArray(); }
-    public static GameObject FindGameObjectWithTag(string tag) { return Live().FirstOrDefault(o => o.tag == tag); }
+    public static GameObject Find(string name) { return Host.scene.FirstOrDefault(o => o.name == name); }
+    public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.scene.Where(o => o.tag == tag).ToArray(); }
+    public static GameObject FindGameObjectWithTag(string tag) { return Host.scene.FirstOrDefault(o => o.tag == tag); }
   }
 
   public class Component : Object {
