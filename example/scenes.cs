@@ -112,11 +112,11 @@ public static class scenes {
     control.se_cursor = Clip("se_cursor");
     control.me_win = Clip("me_win");
     control.me_lose = Clip("me_lose");
-    Chara("player1", "player", "player", 5, -0.6f, -1.2f, 0.6f, 0.3f);
-    Chara("player2", "player", "player", 5, 0.6f, -1.2f, 0.6f, 0.3f);
+    Chara("player1", "player", "player", 3, -0.6f, -1.2f, 0.6f, 0.3f);
+    Chara("player2", "player", "player", 3, 0.6f, -1.2f, 0.6f, 0.3f);
     string[] mobs = stage_mobs[Application.loadedLevelName];
     for (int i = 0; i < mobs.Length; i++) {
-      chara mob = Chara("mob_" + (i + 1), "mob", mobs[i], 3, (i - 1) * 1.2f, 1.4f, 0.5f, 0.5f);
+      chara mob = Chara("mob_" + (i + 1), "mob", mobs[i], 3, (i - 1) * 0.9f, 1.4f, 0.5f, 0.5f);
       mob.sprites = Enumerable.Range(1, sprite_count[mobs[i]]).Select(n => new Sprite { name = mobs[i] + "_" + n }).ToArray();
     }
     GameObject ball_object = Make("ball", 0, -0.3f, "ball");

@@ -91,12 +91,12 @@ public class scene_tests {
     PlayerPrefs.SetInt("stage_1-1", 60);
     for (int round = 0; round < 2; round++) {
       if (round == 0) Battle("stage_1-1"); else { Run("click button_retry"); Run("click button_start"); }
-      stage_control.hp_total = 5;
+      stage_control.hp_total = 3;
       stage_control.ball_lost_count = 2;
       foreach (GameObject mob in GameObject.FindGameObjectsWithTag("mob")) Object.Destroy(mob);
       Frames(2);
-      Assert.Equal((5, 65, false), (stage_control.damage_count, stage_control.score, Music().isPlaying));
-      Assert.Equal(new[] {"ボール落下", "2回", "ダメージ", "5pt", "クリア評価", "65%"}, GUI.labels.Skip(2));
+      Assert.Equal((3, 65, false), (stage_control.damage_count, stage_control.score, Music().isPlaying));
+      Assert.Equal(new[] {"ボール落下", "2回", "ダメージ", "3pt", "クリア評価", "65%"}, GUI.labels.Skip(2));
       Assert.Equal(65, PlayerPrefs.GetInt("stage_1-1"));
       Assert.Equal(round == 0, (bool)Find("text_highscore(Clone)"));
     }
@@ -154,7 +154,7 @@ public class scene_tests {
     GameObject hit = (GameObject)Object.Instantiate(Resources.Load("fire"), new Vector3(-0.6f, -0.7f, 0), Quaternion.identity);
     hit.GetComponent<fire>().dy = -1.5f;
     Frames(15);
-    Assert.Equal((4, 9), (Chara("player1").hp, stage_control.hp_total));
+    Assert.Equal((2, 5), (Chara("player1").hp, stage_control.hp_total));
     Assert.True(Find("anime_flame(Clone)"));
     Frames(25);
     Assert.False(Find("anime_flame(Clone)"));
