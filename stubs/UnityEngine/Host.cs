@@ -14,6 +14,7 @@ namespace UnityEngine {
     internal static readonly List<Object> dying = new List<Object>();
 
     public static IEnumerable<GameObject> scene { get { return objects.Where(o => !o.destroyed); } }
+    internal static IEnumerable<GameObject> active { get { return scene.Where(o => !o.dying); } }  // still get messages
 
     // A prefab: kept for Resources.Load and Instantiate, not in the scene.
     public static void Prefab(GameObject go) {
@@ -41,7 +42,7 @@ namespace UnityEngine {
       foreach (MonoBehaviour m in Scripts()) Send(m, "FixedUpdate");
       Physics2D.Step();
       foreach (MonoBehaviour m in Scripts()) Send(m, "Update");
-      foreach (Animation a in objects.Where(o => !o.dying).SelectMany(o => o.components.OfType<Animation>()).ToList()) {
+      foreach (Animation a in active.SelectMany(o => o.components.OfType<Animation>()).ToList()) {
         if (a.time < a.length && (a.time += Time.deltaTime) >= a.length) SendAll(a.gameObject, a.functionName, null);
       }
       GUI.labels.Clear();
@@ -78,8 +79,7 @@ namespace UnityEngine {
 
     // The scripts that still get messages, as they stand now.
     static List<MonoBehaviour> Scripts() {
-      return objects.Where(o => !o.dying && !o.destroyed)
-        .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => !m.dying && !m.destroyed).ToList();
+      return active.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => !m.dying && !m.destroyed).ToList();
     }
 
     // Calls a script's method by name, private ones too, as Unity does.

@@ -31,7 +31,7 @@ namespace UnityEngine {
     static HashSet<Collider2D> known = new HashSet<Collider2D>();
 
     static List<Collider2D> Colliders() {
-      return Host.objects.Where(o => !o.destroyed && !o.dying).Select(o => o.GetComponent<Collider2D>()).Where(c => c).ToList();
+      return Host.active.Select(o => o.GetComponent<Collider2D>()).Where(c => c).ToList();
     }
     public static Collider2D OverlapPoint(Vector2 point) { return OverlapPointAll(point).FirstOrDefault(); }
     public static Collider2D[] OverlapPointAll(Vector2 point) { return Colliders().Where(c => c.Contains(point)).ToArray(); }
