@@ -13,7 +13,7 @@ public class chara : MonoBehaviour {
 	// スライドギミック作動時の音
 	public AudioClip se_attack;
 	
-	// 操作対象としてバトルステージ内に表示されるかどうか
+	// ドラッグで移動先を指定中かどうか
 	public bool move_select = false;
 	
 	// 自動操作を止めておく残り時間
@@ -301,8 +301,8 @@ public class chara : MonoBehaviour {
 				float target_x = 0;
 				float target_dist = 100;
 				bool target_find = false;
-				GameObject[] array = GameObject.FindGameObjectsWithTag("ball");
-				foreach (GameObject obj in array) {
+				GameObject[] balls = GameObject.FindGameObjectsWithTag("ball");
+				foreach (GameObject obj in balls) {
 					if (obj.transform.position.y <= 0.5f) {
 						if (obj.transform.position.y > transform.position.y) {
 							if (obj.rigidbody2D.velocity.y < 0) {
@@ -397,8 +397,8 @@ public class chara : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider) {
 		// 火の玉に当たると、エフェクトを一つ生成してダメージ喰らい、火の玉は消滅
 		if (collider.gameObject.tag == "fire") {
-			GameObject test_prefab = (GameObject) Instantiate(Resources.Load("anime_flame"), transform.position, Quaternion.identity);
-			test_prefab.transform.position = transform.position;
+			GameObject effect = (GameObject) Instantiate(Resources.Load("anime_flame"), transform.position, Quaternion.identity);
+			effect.transform.position = transform.position;
 			Destroy(collider.gameObject);
 			// スライムBでない
 			if (kind != "slime_b") {
@@ -407,8 +407,8 @@ public class chara : MonoBehaviour {
 			}
 		}
 		else if (collider.gameObject.tag == "ice") {
-			GameObject test_prefab = (GameObject) Instantiate(Resources.Load("anime_ice"), transform.position, Quaternion.identity);
-			test_prefab.transform.position = transform.position;
+			GameObject effect = (GameObject) Instantiate(Resources.Load("anime_ice"), transform.position, Quaternion.identity);
+			effect.transform.position = transform.position;
 			Destroy(collider.gameObject);
 			// スライムBなら大ダメージ
 			if (kind == "slime_b") {

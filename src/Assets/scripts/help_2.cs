@@ -47,8 +47,8 @@ public class help_2 : MonoBehaviour {
 		}
 		else if (step_a == 1) {
 			if (GameObject.FindGameObjectWithTag("fire").transform.position.y <= 1.8f) {
-				GameObject test_prefab = (GameObject) Instantiate(Resources.Load("anime_flame"), GameObject.Find("player1").transform.position, Quaternion.identity);
-				test_prefab.GetComponent<anime>().mute = true;
+				GameObject effect = (GameObject) Instantiate(Resources.Load("anime_flame"), GameObject.Find("player1").transform.position, Quaternion.identity);
+				effect.GetComponent<anime>().mute = true;
 				Destroy(GameObject.FindGameObjectWithTag("fire"));
 				step_a = 2;
 				count_a = 0;
@@ -71,8 +71,8 @@ public class help_2 : MonoBehaviour {
 		}
 		else if (step_b == 1) {
 			if (GameObject.FindGameObjectWithTag("ice").transform.position.y <= -0.6f) {
-				GameObject test_prefab = (GameObject) Instantiate(Resources.Load("anime_ice"), GameObject.Find("player2").transform.position, Quaternion.identity);
-				test_prefab.GetComponent<anime>().mute = true;
+				GameObject effect = (GameObject) Instantiate(Resources.Load("anime_ice"), GameObject.Find("player2").transform.position, Quaternion.identity);
+				effect.GetComponent<anime>().mute = true;
 				Destroy(GameObject.FindGameObjectWithTag("ice"));
 				
 				Vector2 vec = GameObject.Find("player2").transform.position;
