@@ -39,11 +39,11 @@ public class stage_control : MonoBehaviour {
     ball_lost_count = 0;
     GameObject[] charas = GameObject.FindGameObjectsWithTag("player");
     foreach(GameObject chara in charas){
-      max_hp_total += chara.gameObject.GetComponent<chara>().hp;
+      max_hp_total += chara.GetComponent<chara>().hp;
     }
     hp_total = max_hp_total;
     //操作カーソル設置
-    inputCursor = (GameObject)Instantiate((GameObject)Resources.Load("input_cursor"),GameObject.Find("player1").transform.position,Quaternion.identity);
+    inputCursor = (GameObject)Instantiate(Resources.Load("input_cursor"),GameObject.Find("player1").transform.position,Quaternion.identity);
     //プレイヤー１操作
     GameObject.Find("player1").GetComponent<chara>().input_player = true;
   }
@@ -64,19 +64,19 @@ public class stage_control : MonoBehaviour {
       //クリア評価ウィンドウを出す（パーセントに直す）
       score = 100;
       damage_count = (max_hp_total - hp_total);
-      score -= 50 - (int)(((float)hp_total / (float)max_hp_total) * 50f);	//体力比率×50
+      score -= 50 - (int)(((float)hp_total / max_hp_total) * 50f);	//体力比率×50
       score -= Mathf.Min(50,(ball_lost_count*5));	//ボール落下回数×5
-      Instantiate((GameObject)Resources.Load("text_win"), new Vector3(0f,1f,0f), Quaternion.identity);
+      Instantiate(Resources.Load("text_win"), new Vector3(0f,1f,0f), Quaternion.identity);
       //勝利音出す
       AudioSource.PlayClipAtPoint(me_win,Vector3.zero,fade_control.GetVolumeSE(0.7f));
       //再チャレンジボタンを出す
-      Instantiate((GameObject)Resources.Load("button_retry"),new Vector3(-1.2f,2.9f,0f),Quaternion.identity);
+      Instantiate(Resources.Load("button_retry"),new Vector3(-1.2f,2.9f,0f),Quaternion.identity);
       //リザルトを出す
-      Instantiate((GameObject)Resources.Load("window_result"),new Vector3(0f,-0.9f,0f),Quaternion.identity);
+      Instantiate(Resources.Load("window_result"),new Vector3(0f,-0.9f,0f),Quaternion.identity);
       //ハイスコア更新したら出す
       if(score > PlayerPrefs.GetInt(Application.loadedLevelName)){
         PlayerPrefs.SetInt(Application.loadedLevelName,score);
-        Instantiate((GameObject)Resources.Load("text_highscore"), new Vector3(0f,-1.7f,0f), Quaternion.identity);
+        Instantiate(Resources.Load("text_highscore"), new Vector3(0f,-1.7f,0f), Quaternion.identity);
       }
       game_stop = true;
       flag_win = true;
@@ -88,11 +88,11 @@ public class stage_control : MonoBehaviour {
       //魔法全部消す
       DestroySkillAll();
       //LOSEと表示
-      Instantiate((GameObject)Resources.Load("text_lose"), new Vector3(0f,1f,0f), Quaternion.identity);
+      Instantiate(Resources.Load("text_lose"), new Vector3(0f,1f,0f), Quaternion.identity);
       //敗北音出す
       AudioSource.PlayClipAtPoint(me_lose,Vector3.zero,fade_control.GetVolumeSE(0.7f));
       //再チャレンジボタンを出す
-      Instantiate((GameObject)Resources.Load("button_retry"),new Vector3(-1.2f,2.9f,0f),Quaternion.identity);
+      Instantiate(Resources.Load("button_retry"),new Vector3(-1.2f,2.9f,0f),Quaternion.identity);
       //試合を止める
       game_stop = true;
       flag_lose = true;
@@ -164,8 +164,8 @@ public class stage_control : MonoBehaviour {
     //クリックドラッグだった場合
     else if(move_select){
       //クリック位置にあわせて移動
-      Vector2 objPos = (Vector2)moveObject.transform.position;
-      Vector2 clickPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+      Vector2 objPos = moveObject.transform.position;
+      Vector2 clickPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
       objPos.x = clickPos.x;
       objPos.y = clickPos.y;
       if(objPos.x < -1.5f){
@@ -180,7 +180,7 @@ public class stage_control : MonoBehaviour {
       if(objPos.y < -1.4f){
         objPos.y = -1.4f;
       }
-      moveObject.transform.position = (Vector3)objPos;
+      moveObject.transform.position = objPos;
     }
   }
 

@@ -54,7 +54,6 @@ namespace UnityEngine {
       transform = AddComponent<Transform>();
       Host.objects.Add(this);
     }
-    public GameObject gameObject { get { return this; } }
     public Renderer renderer { get { return GetComponent<Renderer>(); } }
     public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
     public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(c => !c.destroyed); }

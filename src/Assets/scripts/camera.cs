@@ -16,7 +16,7 @@ public class camera : MonoBehaviour {
 		// 縦４：横３に固定の画面アスペクト比
 		Camera c = gameObject.GetComponent<Camera>();
 		float target_aspect = 4.0f / 3.0f;	// 目標とする縦横比
-		float screen_aspect = (float)Screen.height / (float)Screen.width;
+		float screen_aspect = (float)Screen.height / Screen.width;
 		if (screen_aspect < target_aspect) {
 			float val = (screen_aspect / target_aspect);
 			c.rect = new Rect((1.0f - val) * 0.5f, 0, val, 1);

@@ -58,7 +58,7 @@ public class chara : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		start_pos = (Vector2)transform.position;
+		start_pos = transform.position;
 		
 		// 画像を差し替えるのに必要
 		MainSpriteRenderer = gameObject.GetComponent <SpriteRenderer>();

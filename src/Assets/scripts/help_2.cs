@@ -21,7 +21,7 @@ public class help_2 : MonoBehaviour {
 			return;
 		
 		if (Input.GetMouseButtonDown(0)) {
-			Vector2 p = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector2 p = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Collider2D c = Physics2D.OverlapPoint(p);
 			if (c && c.gameObject.tag == "button") {
 				AudioSource.PlayClipAtPoint(se_ok, Vector3.zero, fade_control.GetVolumeSE(0.5f));
