@@ -32,35 +32,27 @@ public class option_control : MonoBehaviour {
         //BGM音量▲を押した
         if(button_text == "BGM音量▲"){
           if(PlayerPrefs.GetInt("BGM_VOLUME") < 4){
-            int bgm_vol = PlayerPrefs.GetInt("BGM_VOLUME");
-            bgm_vol++;
-            PlayerPrefs.SetInt("BGM_VOLUME",bgm_vol);
+            PlayerPrefs.SetInt("BGM_VOLUME",PlayerPrefs.GetInt("BGM_VOLUME") + 1);
             fade_control.SetVolumeBGM(-1f);
           }
         }
         //BGM音量▼を押した
         else if(button_text == "BGM音量▼"){
           if(PlayerPrefs.GetInt("BGM_VOLUME") > 0){
-            int bgm_vol = PlayerPrefs.GetInt("BGM_VOLUME");
-            bgm_vol--;
-            PlayerPrefs.SetInt("BGM_VOLUME",bgm_vol);
+            PlayerPrefs.SetInt("BGM_VOLUME",PlayerPrefs.GetInt("BGM_VOLUME") - 1);
             fade_control.SetVolumeBGM(-1f);
           }
         }
         //効果音音量▲を押した
         else if(button_text == "効果音音量▲"){
           if(PlayerPrefs.GetInt("SE_VOLUME") < 4){
-            int se_vol = PlayerPrefs.GetInt("SE_VOLUME");
-            se_vol++;
-            PlayerPrefs.SetInt("SE_VOLUME",se_vol);
+            PlayerPrefs.SetInt("SE_VOLUME",PlayerPrefs.GetInt("SE_VOLUME") + 1);
           }
         }
         //効果音音量▼を押した
         else if(button_text == "効果音音量▼"){
           if(PlayerPrefs.GetInt("SE_VOLUME") > 0){
-            int se_vol = PlayerPrefs.GetInt("SE_VOLUME");
-            se_vol--;
-            PlayerPrefs.SetInt("SE_VOLUME",se_vol);
+            PlayerPrefs.SetInt("SE_VOLUME",PlayerPrefs.GetInt("SE_VOLUME") - 1);
           }
         }
         //ステージ選択を押した

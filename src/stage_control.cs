@@ -164,10 +164,7 @@ public class stage_control : MonoBehaviour {
     //クリックドラッグだった場合
     else if(move_select){
       //クリック位置にあわせて移動
-      Vector2 objPos = moveObject.transform.position;
-      Vector2 clickPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-      objPos.x = clickPos.x;
-      objPos.y = clickPos.y;
+      Vector2 objPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
       if(objPos.x < -1.5f){
         objPos.x = -1.5f;
       }

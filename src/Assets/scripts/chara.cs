@@ -342,10 +342,7 @@ public class chara : MonoBehaviour {
 		if (collision.gameObject.tag == "ball") {
 			
 			// ボールに衝突判定
-			Vector2 vec = rigidbody2D.velocity;
-			vec.x = 0;	// 速度をゼロにする
-			vec.y = 0;
-			rigidbody2D.velocity = vec;
+			rigidbody2D.velocity = Vector2.zero;	// 速度をゼロにする
 			
 			// 敵なら被ダメージ
 			if (gameObject.tag == "mob") {
